@@ -113,12 +113,12 @@ namespace java.nio
 
         public override sbyte _get(int i)
         {
-            return m_Array[i];
+            return m_Array[ix(i)];
         }
 
         public override void _put(int i, sbyte b)
         {
-            m_Array[i] = b;
+            m_Array[ix(i)] = b;
         }
 
         public override char getChar()

@@ -1,0 +1,9 @@
+namespace java.nio
+{
+    public class BufferOverflowException : java.lang.RuntimeException
+    {
+        public BufferOverflowException()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace java.nio
+{
+    public class BufferUnderflowException : java.lang.RuntimeException
+    {
+        public BufferUnderflowException()
+        {
+        }
+    }
+}
