@@ -3,7 +3,6 @@ using jade.core;
 using jade.domain;
 using jade.lang.acl;
 using jade.domain.FIPAAgentManagement;
-using jade.gui;
 
 namespace MASTask2
 {

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class DiceProgramsTests
+{
+    private static bool Said(List<string> lines, string gamer, string pattern)
+    {
+        return lines.Exists(line => Regex.IsMatch(line, "^\\[" + gamer + "\\]: (" + pattern + ")$"));
+    }
+
+    [Fact]
+    public void MASTask1DuelEndsWithTheHigherScorerWinning()
+    {
+        using (ProgramRun run = new ProgramRun("002_MASTask1", "MASTask1"))
+        {
+            List<string> lines = run.WaitFor(l => l.Exists(x => x.Contains("winner")) && l.Exists(x => x.Contains("loser")));
+            Assert.Contains("SERVER: <Gamer1's participation is approved>", lines);
+            Assert.Contains("SERVER: <Gamer2's participation is approved>", lines);
+            Assert.Contains("Gamer1: <I've already thown the dices>", lines);
+            Assert.Contains("Gamer2: <I've already thown the dices>", lines);
+            List<string> points = lines.FindAll(x => x.StartsWith("SERVER: <Gamer") && x.Contains(" have "));
+            Assert.Equal(2 * (lines.Count(x => x == "SERVER: <Draw. Next attempt.>") + 1), points.Count);
+
+            string winner = lines.Find(x => x.EndsWith(": <I'm the winner. Terminating.>")).Split(':')[0];
+            string loser = lines.Find(x => x.EndsWith(": <I'm a loser. Terminating.>")).Split(':')[0];
+            int Points(string gamer) => int.Parse(points.FindLast(x => x.StartsWith("SERVER: <" + gamer + " ")).Split(' ')[3].TrimEnd('>'));
+            Assert.NotEqual(winner, loser);
+            Assert.True(Points(winner) > Points(loser));
+        }
+    }
+
+    [Fact]
+    public void MASTask2PairsGamersAsTheyRegisterAndTheyPlayUntilCtrlC()
+    {
+        using (ProgramRun run = new ProgramRun("003_MASTask2", "MASTask2"))
+        {
+            List<string> lines = run.WaitFor(l => Enumerable.Range(0, 8).All(i => Said(l, "Gamer" + i, "paired with .*"))
+                && Enumerable.Range(0, 4).All(p => Said(l, "Gamer" + 2 * p, "winner|loser|draw") || Said(l, "Gamer" + (2 * p + 1), "winner|loser|draw")));
+            for (int i = 0; i < 8; i += 2)
+            {
+                Assert.Contains("[BoneServer]: Gamer" + i + " and Gamer" + (i + 1) + " are paired in game", lines);
+                Assert.True(Said(lines, "Gamer" + i, "paired with Gamer" + (i + 1)));
+                Assert.True(Said(lines, "Gamer" + (i + 1), "paired with Gamer" + i));
+                Assert.True(Said(lines, "BoneServer", "Gamer(" + i + "|" + (i + 1) + ") has \\dpoints"));
+                Assert.True(Said(lines, "Gamer" + i, "winner|loser|draw") || Said(lines, "Gamer" + (i + 1), "winner|loser|draw"));
+            }
+            Assert.True(Said(lines, "Gamer8", "waiting state"));
+            Assert.DoesNotContain(lines, x => x.Contains("Gamer8 are paired") || x.StartsWith("[Gamer8]: paired"));
+            Assert.True(run.Interrupt());
+        }
+    }
+
+    [Fact]
+    public void ParallelTournamentPlaysBothGamesOnceTwoPairsAreFormed()
+    {
+        using (ProgramRun run = new ProgramRun("004_part", "MASTask2Parallel"))
+        {
+            // A game ends with a winner and a loser, or after its tenth draw in a row.
+            bool TenDraws(List<string> l, int first) => l.Count(x => x == "[Gamer" + first + "]: draw") >= 10;
+            List<string> lines = run.WaitFor(l => Enumerable.Range(1, 4).All(i => Said(l, "Gamer" + i, "winner|loser") || TenDraws(l, i - 1 + i % 2)));
+            int secondPair = lines.IndexOf("[BoneServer]: Gamer3 and Gamer4 are paired in game");
+            Assert.True(lines.IndexOf("[BoneServer]: Gamer1 and Gamer2 are paired in game") >= 0 && secondPair > 0);
+            Assert.True(lines.FindIndex(x => x.Contains("points")) > secondPair);
+            for (int i = 1; i <= 4; i += 2)
+            {
+                Assert.True(Said(lines, "BoneServer", "Gamer" + i + " has \\dpoints"));
+                Assert.True(Said(lines, "BoneServer", "Gamer" + (i + 1) + " has \\dpoints"));
+                Assert.True(TenDraws(lines, i) || Said(lines, "Gamer" + i, "winner") ^ Said(lines, "Gamer" + (i + 1), "winner"));
+                Assert.True(TenDraws(lines, i) || Said(lines, "Gamer" + i, "loser") ^ Said(lines, "Gamer" + (i + 1), "loser"));
+            }
+            Assert.False(Said(lines, "Gamer5", "paired with.*"));
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+
+/// <summary> Starts one of the solution's built programs as its own process, as a user does, and reads what it prints.</summary>
+sealed class ProgramRun : IDisposable
+{
+    private readonly Process process;
+    private readonly List<string> lines = new List<string>();
+
+    public ProgramRun(string folder, string assembly)
+    {
+        DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory);
+        string dll = Path.Combine(bin.Parent.Parent.Parent.Parent.FullName, folder, "bin", bin.Parent.Name, bin.Name, assembly + ".dll");
+        ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "\"" + dll + "\"");
+        start.RedirectStandardOutput = true;
+        start.UseShellExecute = false;
+        process = Process.Start(start);
+        process.OutputDataReceived += (sender, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+        process.BeginOutputReadLine();
+    }
+
+    /// <summary> The lines printed so far, once they show what is awaited or a minute has passed.</summary>
+    public List<string> WaitFor(Func<List<string>, bool> shown)
+    {
+        for (Stopwatch watch = Stopwatch.StartNew(); ; Thread.Sleep(50))
+        {
+            List<string> now;
+            lock (lines) now = new List<string>(lines);
+            if (shown(now) || watch.Elapsed.TotalSeconds > 60)
+                return now;
+        }
+    }
+
+    /// <summary> Ctrl+C; true when the program then ends.</summary>
+    public bool Interrupt()
+    {
+        Process.Start("kill", "-INT " + process.Id).WaitForExit();
+        return process.WaitForExit(10000);
+    }
+
+    public void Dispose()
+    {
+        if (!process.HasExited)
+            process.Kill(true);
+    }
+}
