@@ -1,5 +1,6 @@
 // Stand-in for the Visual J# runtime (vjslib.dll): the com.ms.vjsharp members this project calls.
 using System;
+using System.Reflection;
 using System.Threading;
 
 namespace com.ms.vjsharp.cor
@@ -30,7 +31,7 @@ namespace com.ms.vjsharp.lang
         {
             if (!(obj is java.lang.Cloneable))
                 throw new java.lang.CloneNotSupportedException();
-            return obj;
+            return typeof(object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, null);
         }
 
         public static void notify(object obj)

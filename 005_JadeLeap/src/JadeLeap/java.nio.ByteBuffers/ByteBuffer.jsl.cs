@@ -14,11 +14,6 @@ namespace java.nio
             m_Offset = offset;
         }
 
-        public ByteOrder order()
-        {
-            return m_BigEndian ? ByteOrder.BIG_ENDIAN : ByteOrder.LITTLE_ENDIAN;
-        }
-
         public ByteBuffer order(ByteOrder bo)
         {
             m_BigEndian = bo == ByteOrder.BIG_ENDIAN;
