@@ -119,10 +119,15 @@ public class PlatformTests
         agent.post(Message("x", null));
         gate.Set();
         Thread.Sleep(200);
-        Assert.Equal(3, counted.runs);
+        Assert.Equal(3, counted.runs); // the first run, then one for each message that came during it
         agent.post(Message("x", null));
         Thread.Sleep(200);
-        Assert.Equal(5, counted.runs);
+        Assert.Equal(5, counted.runs); // woken from rest, and one more run besides
+
+        Runs late = new Runs(agent) { pause = 0 };
+        agent.addBehaviour(late);
+        Thread.Sleep(200);
+        Assert.Equal(4, late.runs); // the first run, then one for each of the three messages waiting
 
         Runs timed = new Runs(agent) { pause = 20 };
         agent.addBehaviour(timed);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 /// <summary> Starts one of the solution's built programs as its own process, as a user does, and reads what it prints.</summary>
@@ -34,10 +35,13 @@ sealed class ProgramRun : IDisposable
         }
     }
 
-    /// <summary> Ctrl+C; true when the program then ends.</summary>
+    [DllImport("libc")]
+    private static extern int kill(int pid, int signal);
+
+    /// <summary> Ctrl+C (SIGINT); true when the program then ends.</summary>
     public bool Interrupt()
     {
-        Process.Start("kill", "-INT " + process.Id).WaitForExit();
+        kill(process.Id, 2);
         return process.WaitForExit(10000);
     }
 

@@ -42,11 +42,14 @@ namespace jade.core
             return jade.domain.df.aid;
         }
 
+        /// <summary> Adds a behaviour; the messages already waiting count for it as arrivals.</summary>
         public void addBehaviour(Behaviour b)
         {
             lock (sync)
             {
                 behaviours.Add(b);
+                foreach (ACLMessage waiting in queue)
+                    b.arrive();
                 Monitor.PulseAll(sync);
             }
         }
