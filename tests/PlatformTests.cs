@@ -68,16 +68,6 @@ public class PlatformTests
         return Runtime.instance().createMainContainer(new ProfileImpl());
     }
 
-    private static Agent Started(jade.wrapper.AgentContainer container, string name, params Behaviour[] behaviours)
-    {
-        Agent agent = new Agent();
-        agent.init(container, name);
-        foreach (Behaviour b in behaviours)
-            agent.addBehaviour(b);
-        agent.start();
-        return agent;
-    }
-
     private static ACLMessage Message(string sender, string conversationId)
     {
         ACLMessage msg = new ACLMessage(ACLMessage.INFORM);

@@ -37,6 +37,7 @@ namespace jade.domain
                 if (registered.Exists(d => d.getName().Equals(dfd.getName())))
                     throw new FIPAException("already-registered");
                 registered.Add(dfd);
+                string content = DFService.encode(new DFAgentDescription[] { dfd });
                 foreach (KeyValuePair<AID, DFAgentDescription> subscription in subscriptions)
                 {
                     if (!matches(subscription.Value, dfd))
@@ -44,7 +45,7 @@ namespace jade.domain
                     ACLMessage inform = new ACLMessage(ACLMessage.INFORM);
                     inform.sender = aid;
                     inform.addReceiver(subscription.Key);
-                    inform.setContent(DFService.encode(new DFAgentDescription[] { dfd }));
+                    inform.setContent(content);
                     container.deliver(inform);
                 }
             }

@@ -14,6 +14,7 @@ namespace jade.proto
 
         private readonly ACLMessage cfp;
         private readonly List<string> callIds = new List<string>();
+        private readonly MessageTemplate ownReplies;
         private java.util.Vector responses;
         private int expected;
         private bool finished;
@@ -21,6 +22,7 @@ namespace jade.proto
         public ContractNetInitiator(Agent agent, ACLMessage cfp) : base(agent)
         {
             this.cfp = cfp;
+            ownReplies = new MessageTemplate(msg => msg.inReplyTo != null && callIds.Contains(msg.inReplyTo));
         }
 
         public virtual java.util.Vector prepareCfps(ACLMessage cfp)
@@ -50,7 +52,6 @@ namespace jade.proto
                     myAgent.send(call);
                 }
             }
-            MessageTemplate ownReplies = new MessageTemplate(msg => msg.inReplyTo != null && callIds.Contains(msg.inReplyTo));
             for (ACLMessage reply = myAgent.receive(ownReplies); reply != null; reply = myAgent.receive(ownReplies))
                 responses.add(reply);
             if (responses.size() < expected)
