@@ -10,6 +10,12 @@ public class DiceProgramsTests
         return lines.Exists(line => Regex.IsMatch(line, "^\\[" + gamer + "\\]: (" + pattern + ")$"));
     }
 
+    // A game ends with a winner and a loser, or after its tenth draw in a row.
+    private static bool TenDraws(List<string> lines, int first)
+    {
+        return lines.Count(line => line == "[Gamer" + first + "]: draw") >= 10;
+    }
+
     [Fact]
     public void MASTask1DuelEndsWithTheHigherScorerWinning()
     {
@@ -36,15 +42,17 @@ public class DiceProgramsTests
     {
         using (ProgramRun run = new ProgramRun("003_MASTask2", "MASTask2"))
         {
-            List<string> lines = run.WaitFor(l => Enumerable.Range(0, 8).All(i => Said(l, "Gamer" + i, "paired with .*"))
-                && Enumerable.Range(0, 4).All(p => Said(l, "Gamer" + 2 * p, "winner|loser|draw") || Said(l, "Gamer" + (2 * p + 1), "winner|loser|draw")));
+            List<string> lines = run.WaitFor(l => Enumerable.Range(0, 8).All(i => Said(l, "Gamer" + i, "winner|loser") || TenDraws(l, i - i % 2)));
+            int Points(int gamer) => lines.FindLast(x => x.StartsWith("[BoneServer]: Gamer" + gamer + " has ")).Split(' ')[3][0] - '0';
             for (int i = 0; i < 8; i += 2)
             {
                 Assert.Contains("[BoneServer]: Gamer" + i + " and Gamer" + (i + 1) + " are paired in game", lines);
                 Assert.True(Said(lines, "Gamer" + i, "paired with Gamer" + (i + 1)));
                 Assert.True(Said(lines, "Gamer" + (i + 1), "paired with Gamer" + i));
                 Assert.True(Said(lines, "BoneServer", "Gamer(" + i + "|" + (i + 1) + ") has \\dpoints"));
-                Assert.True(Said(lines, "Gamer" + i, "winner|loser|draw") || Said(lines, "Gamer" + (i + 1), "winner|loser|draw"));
+                // Each gamer's verdict follows the points of the last round, whichever gamer's throw came first.
+                Assert.True(TenDraws(lines, i) || Said(lines, "Gamer" + i, Points(i) > Points(i + 1) ? "winner" : "loser")
+                    && Said(lines, "Gamer" + (i + 1), Points(i) > Points(i + 1) ? "loser" : "winner"));
             }
             Assert.True(Said(lines, "Gamer8", "waiting state"));
             Assert.DoesNotContain(lines, x => x.Contains("Gamer8 are paired") || x.StartsWith("[Gamer8]: paired"));
@@ -57,8 +65,6 @@ public class DiceProgramsTests
     {
         using (ProgramRun run = new ProgramRun("004_part", "MASTask2Parallel"))
         {
-            // A game ends with a winner and a loser, or after its tenth draw in a row.
-            bool TenDraws(List<string> l, int first) => l.Count(x => x == "[Gamer" + first + "]: draw") >= 10;
             List<string> lines = run.WaitFor(l => Enumerable.Range(1, 4).All(i => Said(l, "Gamer" + i, "winner|loser") || TenDraws(l, i - 1 + i % 2)));
             int secondPair = lines.IndexOf("[BoneServer]: Gamer3 and Gamer4 are paired in game");
             Assert.True(lines.IndexOf("[BoneServer]: Gamer1 and Gamer2 are paired in game") >= 0 && secondPair > 0);

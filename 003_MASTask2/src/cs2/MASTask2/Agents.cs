@@ -187,7 +187,7 @@ namespace MASTask2
 						block();
 					break;
 				case 1:
-					ACLMessage recv1=myAgent.receive(MessageTemplate.or(MessageTemplate.MatchConversationId(gamerOne), MessageTemplate.MatchConversationId(gamerTwo)));
+					ACLMessage recv1=myAgent.receive(MessageTemplate.MatchConversationId(swap==0 ? gamerOne : gamerTwo));
 					
 					if(recv1 != null)
 					{
