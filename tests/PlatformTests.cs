@@ -17,9 +17,9 @@ class Probe : Agent
         lock (started) started[getLocalName()] = this;
     }
 
-    public static Probe Start(jade.wrapper.AgentContainer container, string name)
+    public static Probe Start(jade.wrapper.AgentContainer container, string name, object[] args = null)
     {
-        container.createNewAgent(name, typeof(Probe).FullName, null).start();
+        container.createNewAgent(name, typeof(Probe).FullName, args).start();
         lock (started) return started[name];
     }
 }
@@ -153,6 +153,15 @@ public class PlatformTests
         Assert.Equal(new[] { "p", "q" }, any);
         Assert.True(whenAny.done());
         agent.doDelete();
+    }
+
+    [Fact]
+    public void CreatedAgentHasTheArgumentsItWasCreatedWith()
+    {
+        jade.wrapper.AgentContainer container = Container();
+        object[] args = { container, "-gui" };
+        Assert.Same(args, Probe.Start(container, "argued", args).getArguments());
+        container.kill();
     }
 
     [Fact]

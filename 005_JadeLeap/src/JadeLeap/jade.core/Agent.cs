@@ -12,6 +12,7 @@ namespace jade.core
         internal readonly object sync = new object();
         internal jade.wrapper.AgentContainer container;
         internal Thread thread;
+        internal object[] arguments;
         private AID aid;
         private readonly List<Behaviour> behaviours = new List<Behaviour>();
         private readonly List<ACLMessage> queue = new List<ACLMessage>();
@@ -30,6 +31,12 @@ namespace jade.core
         public AID getAID()
         {
             return aid;
+        }
+
+        /// <summary> The arguments given when the agent was created.</summary>
+        public object[] getArguments()
+        {
+            return arguments;
         }
 
         public string getLocalName()

@@ -17,7 +17,7 @@ namespace jade.wrapper
             df = new jade.domain.df(this);
         }
 
-        /// <summary> Creates an agent of the class of that full name, found among the program's types, under the nickname given.</summary>
+        /// <summary> Creates an agent of the class of that full name, found among the program's types, under the nickname given, with its arguments.</summary>
         public AgentController createNewAgent(string nickname, string className, object[] args)
         {
             Type type = null;
@@ -27,6 +27,7 @@ namespace jade.wrapper
                 throw new TypeLoadException("No agent class " + className);
             Agent agent = (Agent)Activator.CreateInstance(type, true);
             agent.init(this, nickname);
+            agent.arguments = args;
             lock (agents) agents.Add(nickname, agent);
             return new AgentController(agent);
         }
