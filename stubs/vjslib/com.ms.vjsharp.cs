@@ -67,12 +67,4 @@ namespace com.ms.vjsharp.lang
             return s.Substring(begin, end - begin);
         }
     }
-
-    public static class __n3dd5e814ad6b667eca28007b
-    {
-        public static void Enter(object obj)
-        {
-            Monitor.Enter(obj);
-        }
-    }
 }

@@ -96,7 +96,7 @@ namespace java.util
 				throw new java.lang.IllegalArgumentException("Illegal execution time.");
 			}
 			object queueLock = this.queue;
-			com.ms.vjsharp.lang.__n3dd5e814ad6b667eca28007b.Enter(queueLock);
+			System.Threading.Monitor.Enter(queueLock);
 			try
 			{
 				if (!this.thread.newTasksMayBeScheduled)
@@ -104,7 +104,7 @@ namespace java.util
 					throw new java.lang.IllegalStateException("Timer already cancelled.");
 				}
 				object taskLock = task.@lock;
-				com.ms.vjsharp.lang.__n3dd5e814ad6b667eca28007b.Enter(taskLock);
+				System.Threading.Monitor.Enter(taskLock);
 				try
 				{
 					if (task.state != 0)
@@ -134,7 +134,7 @@ namespace java.util
 		public virtual void cancel()
 		{
 			object queueLock = this.queue;
-			com.ms.vjsharp.lang.__n3dd5e814ad6b667eca28007b.Enter(queueLock);
+			System.Threading.Monitor.Enter(queueLock);
 			try
 			{
 				this.thread.newTasksMayBeScheduled = false;
