@@ -27,23 +27,20 @@ namespace java.util
 
 		public virtual void schedule(TimerTask task, long delay)
 		{
-			Timer self = this;
 			if (delay < 0L)
 			{
 				throw new java.lang.IllegalArgumentException("Negative delay.");
 			}
-			self.sched(task, java.lang.System.currentTimeMillis() + delay, 0L);
+			this.sched(task, java.lang.System.currentTimeMillis() + delay, 0L);
 		}
 
 		public virtual void schedule(TimerTask task, Date time)
 		{
-			Timer self = this;
-			self.sched(task, time.getTime(), 0L);
+			this.sched(task, time.getTime(), 0L);
 		}
 
 		public virtual void schedule(TimerTask task, long delay, long period)
 		{
-			Timer self = this;
 			if (delay < 0L)
 			{
 				throw new java.lang.IllegalArgumentException("Negative delay.");
@@ -52,22 +49,20 @@ namespace java.util
 			{
 				throw new java.lang.IllegalArgumentException("Non-positive period.");
 			}
-			self.sched(task, java.lang.System.currentTimeMillis() + delay, -period);
+			this.sched(task, java.lang.System.currentTimeMillis() + delay, -period);
 		}
 
 		public virtual void schedule(TimerTask task, Date firstTime, long period)
 		{
-			Timer self = this;
 			if (period <= 0L)
 			{
 				throw new java.lang.IllegalArgumentException("Non-positive period.");
 			}
-			self.sched(task, firstTime.getTime(), -period);
+			this.sched(task, firstTime.getTime(), -period);
 		}
 
 		public virtual void scheduleAtFixedRate(TimerTask task, long delay, long period)
 		{
-			Timer self = this;
 			if (delay < 0L)
 			{
 				throw new java.lang.IllegalArgumentException("Negative delay.");
@@ -76,17 +71,16 @@ namespace java.util
 			{
 				throw new java.lang.IllegalArgumentException("Non-positive period.");
 			}
-			self.sched(task, java.lang.System.currentTimeMillis() + delay, period);
+			this.sched(task, java.lang.System.currentTimeMillis() + delay, period);
 		}
 
 		public virtual void scheduleAtFixedRate(TimerTask task, Date firstTime, long period)
 		{
-			Timer self = this;
 			if (period <= 0L)
 			{
 				throw new java.lang.IllegalArgumentException("Non-positive period.");
 			}
-			self.sched(task, firstTime.getTime(), period);
+			this.sched(task, firstTime.getTime(), period);
 		}
 
 		private void sched(TimerTask task, long time, long period)
