@@ -69,7 +69,7 @@ namespace MASTask2
 						if(wait == true)
 						{
 							wait=false;
-							Pair pair=new Pair(firstPlayerName, (string)dfds[i].getName().getLocalName());
+							Pair pair=new Pair(firstPlayerName, dfds[i].getName().getLocalName());
 							gamerList.addPair(pair);
 							++incomingCount;
 							say(firstPlayerName+" and "+dfds[i].getName().getLocalName()+" are paired in game");
@@ -78,7 +78,7 @@ namespace MASTask2
 						else
 						{
 							wait=true;
-							firstPlayerName=(string)dfds[i].getName().getLocalName();
+							firstPlayerName=dfds[i].getName().getLocalName();
 							++incomingCount;
 						}
 					}
@@ -161,18 +161,18 @@ namespace MASTask2
 						if(recv0.getSender().getLocalName()==gamerOne)
 						{
 							propose.setContent(gamerTwo);
-							playerOneAID=new jade.core.AID((string)(recv0.getSender().getLocalName()), false);
+							playerOneAID=new jade.core.AID(recv0.getSender().getLocalName(), false);
 							
 							block();
 						}
 						else
 						{
 							propose.setContent(gamerOne);
-							playerTwoAID=new jade.core.AID((string)(recv0.getSender().getLocalName()), false);
+							playerTwoAID=new jade.core.AID(recv0.getSender().getLocalName(), false);
 							block();
 						}
 						++srvcCount;
-						propose.addReceiver((jade.core.AID)(recv0.getSender()));
+						propose.addReceiver(recv0.getSender());
 						propose.setConversationId(recv0.getSender().getLocalName());
 						myAgent.send(propose);
 						
@@ -192,10 +192,10 @@ namespace MASTask2
 					if(recv1 != null)
 					{
 						int points=random.Next(1,3)+random.Next(1,3);
-						say((string)(recv1.getSender().getLocalName())+" has "+points+"points");
+						say(recv1.getSender().getLocalName()+" has "+points+"points");
 						ACLMessage accept=new ACLMessage(ACLMessage.PROPOSE);
 						accept.setContent(points.ToString());
-						accept.addReceiver(new jade.core.AID((string)(recv1.getSender().getLocalName()), false));
+						accept.addReceiver(new jade.core.AID(recv1.getSender().getLocalName(), false));
 						myAgent.send(accept);
 						
 						++srvcCount;
@@ -214,10 +214,8 @@ namespace MASTask2
 							ACLMessage forPOne=new ACLMessage(ACLMessage.PROPOSE), forPTwo=new ACLMessage(ACLMessage.PROPOSE);
 							
 							srvcCount=0;
-							int temp=firstShot*100 + secondShot;
-							forPOne.setContent(temp.ToString());
-							temp=secondShot*100 + firstShot;
-							forPTwo.setContent(temp.ToString());
+							forPOne.setContent((firstShot*100 + secondShot).ToString());
+							forPTwo.setContent((secondShot*100 + firstShot).ToString());
 							forPOne.addReceiver(playerOneAID);
 							forPTwo.addReceiver(playerTwoAID);
 							
