@@ -17,9 +17,9 @@ namespace MASTask2
                 mc.createNewAgent("BoneServer", "MASTask2.BoneServer", new object[] { mc, "-gui" }).start();
 
                 String[] players = { "Gamer1", "Gamer2", "Gamer3", "Gamer4", "Gamer5" };
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < players.Length; i++)
                 {
-                    mc.createNewAgent(players.GetValue(i).ToString(), "MASTask2.BoneGamer", new object[] { mc, "-gui" }).start();
+                    mc.createNewAgent(players[i], "MASTask2.BoneGamer", new object[] { mc, "-gui" }).start();
                 }
             }
             catch (Exception e)

@@ -113,10 +113,8 @@ namespace MASTask2
                                 ACLMessage ACLPlayerTwo = new ACLMessage(ACLMessage.INFORM);
 
                                 srvcCount = 0;
-                                int sendInt = firstShot * 100 + secondShot;
-                                ACLPlayerOne.setContent("" + sendInt);
-                                sendInt = secondShot * 100 + firstShot;
-                                ACLPlayerTwo.setContent("" + sendInt);
+                                ACLPlayerOne.setContent("" + (firstShot * 100 + secondShot));
+                                ACLPlayerTwo.setContent("" + (secondShot * 100 + firstShot));
 
                                 ACLPlayerOne.addReceiver(playerOneAID);
                                 ACLPlayerTwo.addReceiver(playerTwoAID);
