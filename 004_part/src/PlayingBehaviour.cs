@@ -46,19 +46,19 @@ namespace MASTask2
                     if (gameResultMsg != null)
                     {
                         short value = short.Parse(gameResultMsg.getContent());
-                        int enemyResult = value / 100;
-                        int eResult = value - enemyResult * 100;
-                        if (enemyResult < eResult)
+                        int ownResult = value / 100;
+                        int enemyResult = value - ownResult * 100;
+                        if (ownResult < enemyResult)
                         {
                             say("loser");
                             finished = true;
                         }
-                        if (enemyResult > eResult)
+                        if (ownResult > enemyResult)
                         {
                             say("winner");
                             finished = true;
                         }
-                        if (enemyResult == eResult)
+                        if (ownResult == enemyResult)
                         {
                             say("draw");
                             state = 0;
