@@ -41,9 +41,6 @@ namespace Buyer
                 say("\t\t" + sellers[i].getLocalName());
             }
 
-            ACLMessage t = new ACLMessage();
-            t.setProtocol("MY_PRTCL");
-         
             addBehaviour(new DoActions(this, sellers));
         }
 
@@ -148,12 +145,12 @@ namespace Buyer
             AID bestSeller = null;
             for(int i = 0; i < responses.size(); ++i)
             {
-                ACLMessage tmp = (ACLMessage)responses.elementAt(i);
-                int price = java.lang.Integer.parseInt(tmp.getContent());
+                ACLMessage response = (ACLMessage)responses.elementAt(i);
+                int price = java.lang.Integer.parseInt(response.getContent());
                 if(price < minPrice)
                 {
                     minPrice = price;
-                    bestSeller = tmp.getSender();
+                    bestSeller = response.getSender();
                 }
             }
 
