@@ -605,9 +605,7 @@ namespace java.nio
         */
         private sbyte[] toBytesArray(byte[] endianBytes)
         {
-            byte[] bytearray = new byte[endianBytes.Length];
-            Array.Copy(endianBytes, bytearray, endianBytes.Length);
-            return convertUbyteToByte(bytearray);
+            return convertUbyteToByte(endianBytes);
         }
 
         private byte[] toInvertedUBytesArray(sbyte[] endianBytes)
@@ -621,11 +619,11 @@ namespace java.nio
 
         private sbyte[] toInvertedBytesArray(byte[] endianBytes)
         {
-            var sbytesarray = new byte[endianBytes.Length];
-            var t = endianBytes.Length;
-            for (int i = 0; i < t; i++)
-                sbytesarray[t - i - 1] = endianBytes[i];
-            return convertUbyteToByte(sbytesarray);
+            var bytearray = new byte[endianBytes.Length];
+            var len = endianBytes.Length;
+            for (int i = 0; i < len; i++)
+                bytearray[len - i - 1] = endianBytes[i];
+            return convertUbyteToByte(bytearray);
         }
     }
 }
