@@ -133,7 +133,7 @@ namespace jade.lang.acl
         {
           switch (com.ms.vjsharp.lang.StringImpl.charAt(str, i))
           {
-            case (char) (0):
+            case '\0':
               continue;
 
             case '\b':
@@ -171,7 +171,7 @@ namespace jade.lang.acl
             default:
               if ((ch = com.ms.vjsharp.lang.StringImpl.charAt(str, i)) < ' ' || ch > '~')
               {
-                System.String s = new java.lang.StringBuffer().append("0000").append(java.lang.Integer.toString((int) ch, 16)).ToString();
+                System.String s = new java.lang.StringBuffer().append("0000").append(java.lang.Integer.toString(ch, 16)).ToString();
                 retval.append(new java.lang.StringBuffer().append("\\u").append(com.ms.vjsharp.lang.StringImpl.substring(s, com.ms.vjsharp.lang.StringImpl.length(s) - 4, com.ms.vjsharp.lang.StringImpl.length(s))).ToString());
               }
               else
