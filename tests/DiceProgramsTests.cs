@@ -38,6 +38,24 @@ public class DiceProgramsTests
     }
 
     [Fact]
+    public void MASTask1ServerApprovesTheFirstGamerAsWellAsTheSecond()
+    {
+        System.Reflection.Assembly.LoadFrom(ProgramRun.Dll("002_MASTask1", "MASTask1"));
+        jade.wrapper.AgentContainer container = jade.core.Runtime.instance().createMainContainer(new jade.core.ProfileImpl());
+        container.createNewAgent("BoneServer", "MASTask1.BoneServer", null).start();
+        Probe gamer = Probe.Start(container, "Gamer1");
+        jade.lang.acl.ACLMessage request = new jade.lang.acl.ACLMessage(jade.lang.acl.ACLMessage.INFORM);
+        request.setContent("Participation request");
+        request.addReceiver(new jade.core.AID("BoneServer", false));
+        gamer.send(request);
+        jade.lang.acl.ACLMessage answer = null;
+        for (int i = 0; i < 100 && (answer = gamer.receive()) == null; i++)
+            System.Threading.Thread.Sleep(50);
+        Assert.Equal("Approved", answer?.getContent());
+        container.kill();
+    }
+
+    [Fact]
     public void MASTask2PairsGamersAsTheyRegisterAndTheyPlayUntilCtrlC()
     {
         using (ProgramRun run = new ProgramRun("003_MASTask2", "MASTask2"))

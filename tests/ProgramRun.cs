@@ -13,14 +13,19 @@ sealed class ProgramRun : IDisposable
 
     public ProgramRun(string folder, string assembly)
     {
-        DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory);
-        string dll = Path.Combine(bin.Parent.Parent.Parent.Parent.FullName, folder, "bin", bin.Parent.Name, bin.Name, assembly + ".dll");
-        ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "\"" + dll + "\"");
+        ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "\"" + Dll(folder, assembly) + "\"");
         start.RedirectStandardOutput = true;
         start.UseShellExecute = false;
         process = Process.Start(start);
         process.OutputDataReceived += (sender, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
         process.BeginOutputReadLine();
+    }
+
+    /// <summary> The built program's assembly, beside the tests' own build.</summary>
+    public static string Dll(string folder, string assembly)
+    {
+        DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory);
+        return Path.Combine(bin.Parent.Parent.Parent.Parent.FullName, folder, "bin", bin.Parent.Name, bin.Name, assembly + ".dll");
     }
 
     /// <summary> The lines printed so far, once they show what is awaited or a minute has passed.</summary>

@@ -52,6 +52,7 @@ namespace MASTask1
                             reply.setContent("Approved");
                             say(received.getSender().getLocalName() + "'s participation is approved");
                             reply.addReceiver(new AID(received.getSender().getLocalName(), false));
+                            this.myAgent.send(reply);
                         }
                         else
                         {
