@@ -61,17 +61,18 @@ public class DiceProgramsTests
         using (ProgramRun run = new ProgramRun("003_MASTask2", "MASTask2"))
         {
             List<string> lines = run.WaitFor(l => Enumerable.Range(0, 8).All(i => Said(l, "Gamer" + i, "winner|loser") || TenDraws(l, i - i % 2)));
-            int Points(int gamer) => lines.FindLast(x => x.StartsWith("[BoneServer]: Gamer" + gamer + " has ")).Split(' ')[3][0] - '0';
+            int Points(int gamer) => int.Parse(lines.FindLast(x => x.StartsWith("[BoneServer]: Gamer" + gamer + " has ")).Split(' ')[3].Replace("points", ""));
             for (int i = 0; i < 8; i += 2)
             {
                 Assert.Contains("[BoneServer]: Gamer" + i + " and Gamer" + (i + 1) + " are paired in game", lines);
                 Assert.True(Said(lines, "Gamer" + i, "paired with Gamer" + (i + 1)));
                 Assert.True(Said(lines, "Gamer" + (i + 1), "paired with Gamer" + i));
-                Assert.True(Said(lines, "BoneServer", "Gamer(" + i + "|" + (i + 1) + ") has \\dpoints"));
+                Assert.True(Said(lines, "BoneServer", "Gamer(" + i + "|" + (i + 1) + ") has \\d+points"));
                 // Each gamer's verdict follows the points of the last round, whichever gamer's throw came first.
                 Assert.True(TenDraws(lines, i) || Said(lines, "Gamer" + i, Points(i) > Points(i + 1) ? "winner" : "loser")
                     && Said(lines, "Gamer" + (i + 1), Points(i) > Points(i + 1) ? "loser" : "winner"));
             }
+            Assert.True(Said(lines, "BoneServer", "Gamer\\d has ([5-9]|1[0-2])points")); // two dice of six sides, not of two
             Assert.True(Said(lines, "Gamer8", "waiting state"));
             Assert.DoesNotContain(lines, x => x.Contains("Gamer8 are paired") || x.StartsWith("[Gamer8]: paired"));
             Assert.True(run.Interrupt());

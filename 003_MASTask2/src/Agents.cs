@@ -191,7 +191,7 @@ namespace MASTask2
 					
 					if(recv1 != null)
 					{
-						int points=random.Next(1,3)+random.Next(1,3);
+						int points=random.Next(1,7)+random.Next(1,7);
 						say(recv1.getSender().getLocalName()+" has "+points+"points");
 						ACLMessage accept=new ACLMessage(ACLMessage.PROPOSE);
 						accept.setContent(points.ToString());
