@@ -90,11 +90,12 @@ public class DiceProgramsTests
             Assert.True(lines.FindIndex(x => x.Contains("points")) > secondPair);
             for (int i = 1; i <= 4; i += 2)
             {
-                Assert.True(Said(lines, "BoneServer", "Gamer" + i + " has \\dpoints"));
-                Assert.True(Said(lines, "BoneServer", "Gamer" + (i + 1) + " has \\dpoints"));
+                Assert.True(Said(lines, "BoneServer", "Gamer" + i + " has \\d+points"));
+                Assert.True(Said(lines, "BoneServer", "Gamer" + (i + 1) + " has \\d+points"));
                 Assert.True(TenDraws(lines, i) || Said(lines, "Gamer" + i, "winner") ^ Said(lines, "Gamer" + (i + 1), "winner"));
                 Assert.True(TenDraws(lines, i) || Said(lines, "Gamer" + i, "loser") ^ Said(lines, "Gamer" + (i + 1), "loser"));
             }
+            Assert.True(Said(lines, "BoneServer", "Gamer\\d has ([4-9]|1[0-2])points")); // two dice of six sides, not of one and of two
             Assert.False(Said(lines, "Gamer5", "paired with.*"));
         }
     }

@@ -86,7 +86,7 @@ namespace MASTask2
                         if (gamerOneMsg != null)
                         {
                             Random rd = new Random();
-                            int result = rd.Next(1, 2) + rd.Next(1, 3);
+                            int result = rd.Next(1, 7) + rd.Next(1, 7);
                             say(gamerOneMsg.getSender().getLocalName() + " has " + result + "points");
                             srvcCount++;
                             firstShot = result;
@@ -101,7 +101,7 @@ namespace MASTask2
                         if (gamerTwoMsg != null)
                         {
                             Random rd = new Random();
-                            int result = rd.Next(1, 2) + rd.Next(1, 3);
+                            int result = rd.Next(1, 7) + rd.Next(1, 7);
                             say(gamerTwoMsg.getSender().getLocalName() + " has " + result + "points");
                             srvcCount++;
                             secondShot = result;
