@@ -62,6 +62,9 @@ public class ByteBufferTests
         Assert.Equal(0, b.position());
         b.putInt(1);
         Assert.Throws<BufferUnderflowException>(() => b.get());
+        b.position(2);
+        Assert.Throws<BufferUnderflowException>(() => b.getInt());
+        Assert.Equal(2, b.position());
         Assert.Throws<InvalidMarkException>(() => b.reset());
         Assert.Throws<java.lang.IndexOutOfBoundsException>(() => b.get(4));
     }

@@ -126,8 +126,7 @@ namespace java.nio
             var bytearray = new sbyte[2];
             var ubytearray = new byte[2];
 
-            bytearray[0] = get();
-            bytearray[1] = get();
+            get(bytearray, 0, 2);
 
             bool x = m_BigEndian && BitConverter.IsLittleEndian;
             bool y = !m_BigEndian && !BitConverter.IsLittleEndian;
@@ -184,8 +183,7 @@ namespace java.nio
             var bytearray = new sbyte[2];
             var ubytearray = new byte[2];
 
-            bytearray[0] = get();
-            bytearray[1] = get();
+            get(bytearray, 0, 2);
 
             bool x = m_BigEndian && BitConverter.IsLittleEndian;
             bool y = !m_BigEndian && !BitConverter.IsLittleEndian;
@@ -242,10 +240,7 @@ namespace java.nio
             var bytearray = new sbyte[4];
             var ubytearray = new byte[4];
 
-            bytearray[0] = get();
-            bytearray[1] = get();
-            bytearray[2] = get();
-            bytearray[3] = get();
+            get(bytearray, 0, 4);
 
             bool x = m_BigEndian && BitConverter.IsLittleEndian;
             bool y = !m_BigEndian && !BitConverter.IsLittleEndian;
@@ -304,14 +299,7 @@ namespace java.nio
             var bytearray = new sbyte[8];
             var ubytearray = new byte[8];
 
-            bytearray[0] = get();
-            bytearray[1] = get();
-            bytearray[2] = get();
-            bytearray[3] = get();
-            bytearray[4] = get();
-            bytearray[5] = get();
-            bytearray[6] = get();
-            bytearray[7] = get();
+            get(bytearray, 0, 8);
 
             bool x = m_BigEndian && BitConverter.IsLittleEndian;
             bool y = !m_BigEndian && !BitConverter.IsLittleEndian;
@@ -374,10 +362,7 @@ namespace java.nio
             var bytearray = new sbyte[4];
             var ubytearray = new byte[4];
 
-            bytearray[0] = get();
-            bytearray[1] = get();
-            bytearray[2] = get();
-            bytearray[3] = get();
+            get(bytearray, 0, 4);
 
             bool x = m_BigEndian && BitConverter.IsLittleEndian;
             bool y = !m_BigEndian && !BitConverter.IsLittleEndian;
@@ -436,14 +421,7 @@ namespace java.nio
             var bytearray = new sbyte[8];
             var ubytearray = new byte[8];
 
-            bytearray[0] = get();
-            bytearray[1] = get();
-            bytearray[2] = get();
-            bytearray[3] = get();
-            bytearray[4] = get();
-            bytearray[5] = get();
-            bytearray[6] = get();
-            bytearray[7] = get();
+            get(bytearray, 0, 8);
 
             bool x = m_BigEndian && BitConverter.IsLittleEndian;
             bool y = !m_BigEndian && !BitConverter.IsLittleEndian;
