@@ -165,6 +165,19 @@ public class PlatformTests
     }
 
     [Fact]
+    public void ReceiverAddedToADeliveredMessageStaysOnThatCopy()
+    {
+        jade.wrapper.AgentContainer container = Container();
+        Probe sender = Probe.Start(container, "origin"), receiver = Probe.Start(container, "forwarder");
+        ACLMessage msg = new ACLMessage(ACLMessage.INFORM);
+        msg.addReceiver(receiver.getAID());
+        sender.send(msg);
+        receiver.receive().addReceiver(new AID("next", false));
+        Assert.Equal(new[] { receiver.getAID() }, msg.receivers);
+        container.kill();
+    }
+
+    [Fact]
     public void SubscriberIsToldOfEachMatchingRegistration()
     {
         jade.wrapper.AgentContainer container = Container();

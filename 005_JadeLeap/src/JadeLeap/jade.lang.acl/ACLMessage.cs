@@ -15,7 +15,7 @@ namespace jade.lang.acl
 
         internal int performative;
         internal AID sender;
-        internal readonly List<AID> receivers = new List<AID>();
+        internal List<AID> receivers = new List<AID>();
         internal string content, conversationId, protocol, replyWith, inReplyTo;
 
         public ACLMessage() : this(NOT_UNDERSTOOD)
@@ -68,9 +68,12 @@ namespace jade.lang.acl
             return reply;
         }
 
+        /// <summary> A copy with a receiver list of its own.</summary>
         internal ACLMessage copy()
         {
-            return (ACLMessage)MemberwiseClone();
+            ACLMessage copy = (ACLMessage)MemberwiseClone();
+            copy.receivers = new List<AID>(receivers);
+            return copy;
         }
     }
 }
