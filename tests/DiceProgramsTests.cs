@@ -41,7 +41,7 @@ public class DiceProgramsTests
     public void MASTask1ServerApprovesTheFirstGamerAsWellAsTheSecond()
     {
         System.Reflection.Assembly.LoadFrom(ProgramRun.Dll("002_MASTask1", "MASTask1"));
-        jade.wrapper.AgentContainer container = jade.core.Runtime.instance().createMainContainer(new jade.core.ProfileImpl());
+        jade.wrapper.AgentContainer container = PlatformTests.Container();
         container.createNewAgent("BoneServer", "MASTask1.BoneServer", null).start();
         Probe gamer = Probe.Start(container, "Gamer1");
         jade.lang.acl.ACLMessage request = new jade.lang.acl.ACLMessage(jade.lang.acl.ACLMessage.INFORM);

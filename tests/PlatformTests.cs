@@ -63,7 +63,7 @@ public class PlatformTests
         }
     }
 
-    private static jade.wrapper.AgentContainer Container()
+    internal static jade.wrapper.AgentContainer Container()
     {
         return Runtime.instance().createMainContainer(new ProfileImpl());
     }
